@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or behaviour, so attaching it has no effect.
+/// </summary>
+[System.Serializable]
+public class IdentityHeight : MonoBehaviour
+{
+
+	public IdentityHeight() {}
+	public virtual void Start()
+	{
+	}
+	
+	public virtual void Main()
+	{
+	}
+}
