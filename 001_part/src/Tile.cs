@@ -36,7 +36,7 @@ public class Tile : MonoBehaviour {
 		if (perc_tot.Count () == 1 && aggiungiOggetto (perc_tot.First ().Oggetto))
 			return;
 
-		if (perc_tot.Count () != 0 && aggiungiOggetto (perc_tot.ElementAt (rnd.Next (perc_tot.Count () - 1)).Oggetto))
+		if (perc_tot.Count () != 0 && aggiungiOggetto (perc_tot.ElementAt (rnd.Next (perc_tot.Count ())).Oggetto))
 			return;
 
 		if (Alberi.Count () != 0 && AlberiMax != 0) {
