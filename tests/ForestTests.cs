@@ -129,12 +129,106 @@ public class ForestTests : Playing {
 		Assert.InRange (GUI.color.a, -0.1f, 0.05f);
 	}
 
+	[Fact]
+	public void TheFirstFourEncountersEachShowAnIntroLineThenTheBeingAsks () {
+		Forest (identityTypes.wolf);
+		QuestionsManager.firstTime = true;
+		QuestionsManager.introIndex = 0;
+		for (int line = 0; line < 4; line++) {
+			QuestionsManager being = Meet ();
+			Assert.Equal (being.introText [line], being.questionText.text);
+			Assert.False (being.answerYes.gameObject.activeSelf);
+			Host.Run ("look Question");
+			Assert.True (being.IntroTextObject.objectRenderer.enabled);
+			Host.Run ("click");
+			Host.Run ("wait 0.5");
+			Assert.Equal (line + 1, QuestionsManager.introIndex);
+			Assert.False (being.IntroTextObject.gameObject.renderer.enabled);
+			Assert.False (being.collider1.enabled);
+			Assert.Equal (0, being.Particles1.emissionRate);
+			Assert.Equal (0, being.audio1.volume);
+		}
+		QuestionsManager asking = Meet ();
+		Assert.Contains (asking.questionText.text, asking.questions [QuestionsManager.currentCategory].questionsPerCategory);
+		Assert.True (asking.answerYes.gameObject.activeSelf && asking.answerNo.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AWrongAnswerEndsTheEncounterAndEnoughRightOnesFreeTheCreature () {
+		Forest (identityTypes.wolf);
+		QuestionsManager.introIndex = 4;
+		QuestionsManager.totalRightAnswers = 0;
+		QuestionsManager being = Meet ();
+		int categories = being.questions.Length, category = QuestionsManager.currentCategory;
+		Answer (being, false);
+		Assert.Equal (0, QuestionsManager.totalRightAnswers);
+		Assert.Equal ((category + 1) % categories, QuestionsManager.currentCategory);
+		Assert.False (being.collider1.enabled);
+		Assert.False (being.answerYes.gameObject.renderer.enabled);
+
+		being = Meet ();
+		for (int right = 1; right <= being.requiredAnswersToWin; right++) {
+			category = QuestionsManager.currentCategory;
+			Answer (being, true);
+			Assert.Equal (right, QuestionsManager.totalRightAnswers);
+			Assert.Equal ((category + 1) % categories, QuestionsManager.currentCategory);
+		}
+		Assert.StartsWith ("You have discovered your true self.\nYou are right, you are a Wolf", being.questionText.text);
+		Assert.False (being.answerYes.gameObject.activeSelf);
+		Assert.Equal (1, PlayerPrefs.GetInt ("ending"));
+		Assert.Equal (1, PlayerPrefs.GetInt ("wolf"));
+	}
+
+	[Fact]
+	public void TheEndingGlaresFadesAndTheNextWalkIsAnotherCreatureFromTheIntro () {
+		Open (1);
+		PlayerPrefs.SetInt ("ending", 1);
+		PlayerPrefs.SetInt ("wolf", 1);
+		QuestionsManager.firstTime = true;
+		QuestionsManager.introIndex = 4;
+		Host.Run ("wait 0.1");
+		Assert.True (Find<Sun> ().flare.enabled);
+		Host.Run ("wait 20");
+		Assert.Equal (5, Find<FadeInOut> ().duration);
+		Host.Run ("wait 2.5");
+		Assert.InRange (GUI.color.a, 0.4f, 0.6f);
+		Host.Run ("wait 3");
+		Assert.Equal (0, Scene.level);
+		Assert.Equal (0, QuestionsManager.introIndex);
+		foreach (string command in new[] { "click", "wait 1", "click", "wait 1", "click", "wait 2" })
+			Host.Run (command);
+		Assert.Equal (1, Scene.level);
+		Assert.NotEqual (identityTypes.wolf, SceneManager.identity);
+		Assert.False (Find<Sun> ().flare.enabled);
+		QuestionsManager being = Meet ();
+		Assert.Equal (being.introText [0], being.questionText.text);
+	}
+
 	static GameObject Collidable (string tag, Vector3 place) {
 		GameObject o = new GameObject (tag);
 		o.tag = tag;
 		o.AddComponent<Collider> ();
 		o.transform.position = place;
 		return o;
+	}
+
+	// A new being 4 units ahead of the player, in place of any other.
+	static QuestionsManager Meet () {
+		foreach (GameObject old in Named ("Being(Clone)"))
+			UnityEngine.Object.Destroy (old);
+		Camera.main.transform.rotation = new Quaternion ();
+		Vector3 ahead = GameObject.FindWithTag ("Player").transform.position + new Vector3 (0, 0, 4);
+		GameObject being = (GameObject)UnityEngine.Object.Instantiate (Dressing ().Oggetti [0].Oggetto, ahead, new Quaternion ());
+		Scene.Frame ();
+		return being.transform.GetComponentsInChildren (typeof(QuestionsManager), true) [0] as QuestionsManager;
+	}
+
+	// Clicks the answer that is right or wrong for the current creature, and waits for the next question.
+	static void Answer (QuestionsManager being, bool right) {
+		bool yes = being.identityAnswers [QuestionsManager.currentCategory].answersCategory [being.currentQuestion].answers [(int)SceneManager.identity];
+		Host.Run ("look " + (yes == right ? "Yes" : "No"));
+		Host.Run ("click");
+		Host.Run ("wait 0.6");
 	}
 
 }
