@@ -75,4 +75,36 @@ public class TitleTests : Playing {
 		}
 	}
 
+	[Fact]
+	public void CaptureSavesNumberedScreenshotsAndEveryFrameOfATake () {
+		string before = Directory.GetCurrentDirectory (), folder = Directory.CreateTempSubdirectory ().FullName;
+		Directory.SetCurrentDirectory (folder);
+		try {
+			Open (0);
+			Host.Run ("key c");
+			Host.Run ("key c");
+			Assert.True (File.Exists ("MMEP_BETA1.png"));
+			Assert.True (File.Exists ("MMEP_BETA2.png"));
+			int take = PlayerPrefs.GetInt ("take") + 1;
+			string takeFolder = "Recording_MMEPTrailer_take" + take;
+			Host.Run ("key r");
+			Assert.Equal (take, PlayerPrefs.GetInt ("take"));
+			Assert.True (Directory.Exists (takeFolder));
+			Assert.Equal (720, Screen.height);
+			Assert.False (Screen.fullScreen);
+			Host.Run ("wait 0.2");
+			Assert.Equal (0.04f, Time.deltaTime);
+			Assert.True (File.Exists (Path.Combine (takeFolder, Time.frameCount.ToString ("D4") + " shotMMEP_take" + take + ".png")));
+			Host.Run ("key r");
+			int saved = Directory.GetFiles (takeFolder).Length;
+			Host.Run ("wait 0.1");
+			Assert.Equal (saved, Directory.GetFiles (takeFolder).Length);
+			Assert.Equal (Scene.step, Time.deltaTime);
+			Assert.True (Screen.fullScreen);
+		} finally {
+			Directory.SetCurrentDirectory (before);
+			Directory.Delete (folder, true);
+		}
+	}
+
 }
