@@ -30,6 +30,18 @@ public class TitleTests : Playing {
 	}
 
 	[Fact]
+	public void ClicksFasterThanTheFlashStopAtTheLastPageAndStillLoadTheForest () {
+		Open (0);
+		for (int click = 0; click < 3; click++)
+			Host.Run ("click");
+		Host.Run ("wait 1");
+		Assert.StartsWith ("She will help you", Find<starter> ().tutorialText.text);
+		Host.Run ("click");
+		Host.Run ("wait 2");
+		Assert.Equal (1, Scene.level);
+	}
+
+	[Fact]
 	public void EscapeShowsTheCreditsAndASecondEscapeQuits () {
 		Open (0);
 		Host.Run ("key escape");

@@ -74,8 +74,8 @@ public class Tile : MonoBehaviour {
 		int angoloLat2 = rnd.Next (AngoloZMax);
 		albero.transform.Rotate (new Vector3(angolo, angoloLat, angoloLat2));
 
-		//Scala in proporzione (0 - 10 e poi diviso 10) => simulazione random 
-		float scala = rnd.Next(10)/10f;
+		//Scala in proporzione (0 - 10 e poi diviso 10, per ScalaMax) => simulazione random 
+		float scala = rnd.Next(10)/10f*ScalaMax;
 
 		//Controllo se la scala è inferiore a min allora pongo pari a min
 		if (scala < ScalaMin)

@@ -21,13 +21,13 @@ public class FadeInOut : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Advances the timer inside OnGUI, so t can grow several times per frame, once per GUI event.
+	/// Advances the timer inside OnGUI, once per frame, on the repaint event.
 	/// </summary>
 	public virtual void OnGUI()
 	{
 		// Once t reaches duration, alpha stays at its last value and the full-screen texture keeps
 		// drawing at that opacity.
-		if(!(t >= duration))
+		if(!(t >= duration) && Event.current.type == EventType.Repaint)
         {
 			t += Time.deltaTime   ;
 		

@@ -86,7 +86,7 @@ public class starter : MonoBehaviour
 	{
 		fade.fadeOut();
 		yield return new WaitForSeconds((float)1);
-		if(!credits)
+		if(!credits&&startSequence<2)
 			startSequence++;
 		fade.fadeIn();
 	}

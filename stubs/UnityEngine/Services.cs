@@ -100,6 +100,16 @@ namespace UnityEngine {
 
 	}
 
+	public enum EventType { Layout, Repaint }
+
+	// The GUI event being handled: the stand-in calls OnGUI once a frame, to repaint.
+	public class Event {
+
+		public static Event current = new Event ();
+		public EventType type = EventType.Repaint;
+
+	}
+
 	public static class Debug {
 
 		public static void Log (object message) {
