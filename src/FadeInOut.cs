@@ -41,11 +41,9 @@ public class FadeInOut : MonoBehaviour
 			alpha = (duration - t) / duration;
         }
 		}
-		var _desidered = alpha;
-		Color _actual = GUI.color;
-		float _result = _desidered;
-		_actual.a = _result;
-		GUI.color = _actual;
+		Color color = GUI.color;
+		color.a = alpha;
+		GUI.color = color;
 
 		// -1000 puts this texture in front of GUI drawn at higher depth values.
 		GUI.depth = drawDepth;

@@ -62,10 +62,9 @@ public class InteractiveObject : MonoBehaviour
             rend.enabled = false;
         }
 
-        GameObject newObj = null;
 		// The spawned prefab is chosen by identity, so spawnOpjects needs one entry per
 		// identityTypes value.
-		newObj=(GameObject)UnityEngine.Object.Instantiate(spawnOpjects[(int)SceneManager.identity], transform.position, transform.rotation);
+		GameObject newObj=(GameObject)UnityEngine.Object.Instantiate(spawnOpjects[(int)SceneManager.identity], transform.position, transform.rotation);
         // Parented like the original, so it keeps the same place in the hierarchy.
         newObj.transform.parent = this.transform.parent;
 	}

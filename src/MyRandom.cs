@@ -36,7 +36,7 @@ public class MyRandom {
 
         byte[] randomNumber = new byte[4];
         rnd.GetBytes(randomNumber);
-		float r = (float)System.Math.Abs (System.BitConverter.ToSingle(randomNumber, 0));
+		float r = System.Math.Abs (System.BitConverter.ToSingle(randomNumber, 0));
         if (r > max) 
         {
             return r % max;

@@ -121,13 +121,12 @@ public class QuestionsManager : MonoBehaviour
 		}
 		else
 		{
-			transform.gameObject.transform.parent.gameObject.SetActive(false);
+			transform.parent.gameObject.SetActive(false);
 		}
 	}
 	
 	public virtual void Update()
 	{
-		bool _true = true;
 		// introText has four lines, so introIndex must stay below 4 when indexing it.
 		if(firstTime && introIndex<4)
 		{
@@ -137,7 +136,7 @@ public class QuestionsManager : MonoBehaviour
 		
 		// Clicking the intro text counts as a wrong answer: it shows the next line later and hides
 		// this encounter.
-		if(IntroTextObject.used == _true) 
+		if(IntroTextObject.used) 
 		{
 			IntroTextObject.used=false;
 			StartCoroutine(WrongAnswer());
@@ -151,7 +150,7 @@ public class QuestionsManager : MonoBehaviour
 			collider1.enabled=false;
 		}
 		
-		if(answerYes.used == _true) 
+		if(answerYes.used) 
 		{
 			answerYes.used=false;
 			// A Yes counts as right when the stored flag for this creature is true; No counts as
@@ -162,7 +161,7 @@ public class QuestionsManager : MonoBehaviour
 				StartCoroutine(WrongAnswer());
 		}
 			
-		if(answerNo.used == _true) 
+		if(answerNo.used) 
 		{
 			answerNo.used=false;
 			if(identityAnswers[currentCategory].answersCategory[currentQuestion].answers[(int)SceneManager.identity] == false) 

@@ -77,16 +77,10 @@ public class SceneManager : MonoBehaviour
 		if(Application.isEditor)
 			Debug.Log(Enum.GetNames(typeof(identityTypes))[(int)identity]);
 
-		float _desidered = heights[(int)identity];
-		Vector3 _actual = heightObject.localPosition;
-		float _result = (float)RuntimeServices.UnboxSingle(_desidered);
-		_actual.y = _result;
-		heightObject.localPosition = _actual;
-		float _desidered1 = walkSpeeds[(int)identity];
-		float _actual1 = characterMotor.movement.maxForwardSpeed;
-		float _result1 = (float)RuntimeServices.UnboxSingle(_desidered1);
-		_actual1 = _result1;
-		characterMotor.movement.maxForwardSpeed = _actual1;
+		Vector3 heightPosition = heightObject.localPosition;
+		heightPosition.y = heights[(int)identity];
+		heightObject.localPosition = heightPosition;
+		characterMotor.movement.maxForwardSpeed = walkSpeeds[(int)identity];
 		headAnimation.Play(animationName[(int)identity]);
 		fade.fadeIn();
 		walkSound.clip=walkClips[(int)identity];

@@ -85,7 +85,7 @@ public class starter : MonoBehaviour
 	public virtual IEnumerator Flash(bool credits)
 	{
 		fade.fadeOut();
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		if(!credits&&startSequence<2)
 			startSequence++;
 		fade.fadeIn();
@@ -97,7 +97,7 @@ public class starter : MonoBehaviour
 	public virtual IEnumerator Credits()
 	{
 		StartCoroutine(Flash(true));
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		if(startSequence==-1)
 		{
 			Application.Quit();
@@ -111,7 +111,7 @@ public class starter : MonoBehaviour
 	public virtual IEnumerator LoadLevel()
 	{
 		// The one-second wait matches the fade-out before loading scene 1.
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		Application.LoadLevelAsync(1);
 	}
 	
