@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class InteractiveAnswer : MonoBehaviour
@@ -37,7 +36,7 @@ public class InteractiveAnswer : MonoBehaviour
 		if(Input.GetMouseButtonDown(0) && !used && CurrentSelection.selection==this.gameObject)
 		{
 			StartCoroutine(WhiteFlash());
-			Debug.Log(RuntimeServices.op_Addition("Interactive obj clicked!",gameObject.name));
+			Debug.Log("Interactive obj clicked!"+gameObject.name);
 			used=true;
 		}
 		

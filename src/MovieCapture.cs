@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class MovieCapture : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using System.Collections;
 
 [System.Serializable]
@@ -19,8 +18,8 @@ public class starter : MonoBehaviour
 
 	public starter()
 	{
-		tutorial = new string[] {RuntimeServices.op_Addition("In an enchanted winter forest, you can’t recall who you are.","\nWandering in the fog, you'll meet a blind entity.") ,RuntimeServices.op_Addition("She will help you out of the forest only when you will reveal yourself.","\nAnd every time, you'll be a different creature.")};
-		credits = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Global Game Jam 2014 - Rome","\nWe don't see things as they are, we see them as we are"),"\n\nMarta Bellweather"),"\nOwen Calder"),"\nTessa Quinlan"),"\nJonas Hartley"),"\nNadia Ferrow"),"\nIvo Lindqvist"),"\nGreta Moravec"),"\n\nSounds by: frostpine, lowmeadow, echovale, quietbrook, on freesound.org"),"\nPress ESC to quit");
+		tutorial = new string[] {"In an enchanted winter forest, you can’t recall who you are."+"\nWandering in the fog, you'll meet a blind entity." ,"She will help you out of the forest only when you will reveal yourself."+"\nAnd every time, you'll be a different creature."};
+		credits = "Global Game Jam 2014 - Rome"+"\nWe don't see things as they are, we see them as we are"+"\n\nMarta Bellweather"+"\nOwen Calder"+"\nTessa Quinlan"+"\nJonas Hartley"+"\nNadia Ferrow"+"\nIvo Lindqvist"+"\nGreta Moravec"+"\n\nSounds by: frostpine, lowmeadow, echovale, quietbrook, on freesound.org"+"\nPress ESC to quit";
 	}
 
 	/// <summary>
